@@ -1,0 +1,8 @@
+namespace DraroVik._Scripts
+{
+    public enum SelectionStatus
+    {
+        Selected,
+        Unselected
+    }
+}

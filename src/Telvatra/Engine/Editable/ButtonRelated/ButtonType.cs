@@ -1,0 +1,31 @@
+namespace Telvatra.Engine.Editable.ButtonRelated
+{
+    public enum ButtonType
+    {
+        BackFromSettings,
+        BackFromStore,
+        Bomb,
+        CoinStore,
+        Coins1,
+        Coins2,
+        Coins3,
+        Coins4,
+        Coins5,
+        Coins6,
+        Hint,
+        Home,
+        NextLevel,
+        Pack1,
+        Pack2,
+        PackStore,
+        Play,
+        PopUpClose,
+        RemoveAd,
+        ResetAllLetters,
+        RestorePurchase,
+        RewardAd,
+        Settings,
+        Shop,
+        SoundToggle
+    }
+}
