@@ -474,7 +474,7 @@ namespace DraroVik._Scripts.GameplayRelated
 			App.GetNotificationCenter().Notify(Notification.LetterTouched, param);
 			
 			// Stops advancing at the last answer letter, so further hints repeat that letter.
-			if (App.GetLevelData().currentHintIndex < lastAnswerIndex)
+			if (currentHintIndex < lastAnswerIndex)
 			{
 				currentHintIndex++;
 			}

@@ -1,0 +1,138 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using DraroVik._Scripts;
+using DraroVik._Scripts.ViewRelated;
+using Telvatra.Engine.Editable.ButtonRelated;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Player
+{
+    /// <summary>
+    /// Does the engine's part: builds the scene, runs it on game time and takes typed commands.
+    /// </summary>
+    public partial class Player
+    {
+        public const string Help = "commands: press NAME | tap N | slot N | wait S | pause | resume | quit"
+                                   + " | script NAME [FIELD=VALUE ...] [METHOD] | solution N ... | dict KEY1 KEY2 [VALUE]"
+                                   + " | spiral transform|rigidbody DURATION [MODE SPEED FREQUENCY DEPTH SNAPPING] | stream [SECONDS|METHOD]";
+
+        public readonly GameScene Scene;
+        private readonly TextWriter output;
+
+        /// <summary>
+        /// Builds a new scene and runs its first second: the game loads and shows its menu.
+        /// </summary>
+        public Player(TextWriter output)
+        {
+            this.output = output;
+            SceneRuntime.Reset();
+            Scene = new GameScene();
+            RunAndDescribe(1);
+        }
+
+        /// <summary>
+        /// Runs one command; false once the game is left.
+        /// </summary>
+        public bool Execute(string line)
+        {
+            string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0)
+            {
+                return true;
+            }
+
+            output.WriteLine("> " + line.Trim());
+            string argument = words.Length > 1 ? words[1] : string.Empty;
+            switch (words[0])
+            {
+                case "press":
+                    Press(argument);
+                    break;
+                case "tap":
+                    Tap(argument);
+                    break;
+                case "slot":
+                    ClickSlot(argument);
+                    break;
+                case "wait":
+                    RunAndDescribe(ParseFloat(argument));
+                    return true;
+                case "pause":
+                case "resume":
+                    SceneRuntime.SendApplicationPause(words[0] == "pause");
+                    break;
+                case "quit":
+                    SceneRuntime.SendApplicationPause(true);
+                    return false;
+                default:
+                    if (!ExecuteLibraryCommand(words))
+                    {
+                        output.WriteLine(Help);
+                    }
+
+                    return true;
+            }
+
+            RunAndDescribe(1);
+            return true;
+        }
+
+        private void RunAndDescribe(float seconds)
+        {
+            SceneRuntime.RunSeconds(seconds);
+            Scene.Describe(output);
+            DescribeStream();
+        }
+
+        private void Press(string name)
+        {
+            if (!Enum.TryParse(name, true, out ButtonType type))
+            {
+                output.WriteLine("buttons: " + string.Join(" ", Enum.GetNames<ButtonType>()));
+                return;
+            }
+
+            Button shown = Scene.Buttons.Where(b => b.type == type && b.button.gameObject.activeSelf).Select(b => b.button).FirstOrDefault();
+            if (shown != null)
+            {
+                SceneRuntime.Click(shown.gameObject);
+            }
+        }
+
+        private void Tap(string index)
+        {
+            LetterView view = Scene.IsShown(ScreenType.Gameplay)
+                ? Scene.ShownLetters().FirstOrDefault(letter => letter.GetIndex().ToString() == index)
+                : null;
+            if (view == null)
+            {
+                output.WriteLine($"no letter {index} is shown");
+                return;
+            }
+
+            SceneRuntime.Click(view.gameObject);
+        }
+
+        private void ClickSlot(string index)
+        {
+            AnswerSpace slot = Scene.IsShown(ScreenType.Gameplay)
+                ? Scene.Slots.FirstOrDefault(space => space.gameObject.activeSelf && space.GetIndex().ToString() == index)
+                : null;
+            if (slot == null)
+            {
+                output.WriteLine($"no answer slot {index} is shown");
+                return;
+            }
+
+            SceneRuntime.Click(slot.gameObject);
+        }
+
+        private static float ParseFloat(string text)
+        {
+            return float.Parse(text, CultureInfo.InvariantCulture);
+        }
+    }
+}
