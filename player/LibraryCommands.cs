@@ -11,7 +11,7 @@ using UnityEngine.Video;
 using ButtonAttribute = Telvatra.Utilities.Scripts.Attributes.ButtonAttribute;
 using ExperimentalStreamVideo = DraroVik._Scripts.Experimental.StreamVideo;
 
-namespace Player
+namespace GamePlayer
 {
     /// <summary>
     /// The jobs outside the game scene: the engine's test scripts as the inspector runs them,
@@ -79,13 +79,13 @@ namespace Player
             SceneRuntime.Frame();
             MethodInfo button = type.GetMethods().FirstOrDefault(method => method.Name == arguments.LastOrDefault() && method.GetCustomAttribute<ButtonAttribute>() != null);
             button?.Invoke(script, null);
-            output.WriteLine(name + ": " + string.Join(" ", type.GetFields(BindingFlags.Public | BindingFlags.Instance)
+            output.WriteLine(name + ": " + string.Join(" ", type.GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly)
                 .Select(field => $"{field.Name}={(field.GetValue(script) is int[] array ? string.Join(",", array) : field.GetValue(script))}")));
         }
 
         /// <summary>
         /// spiral transform|rigidbody DURATION [MODE SPEED FREQUENCY DEPTH SNAPPING], with
-        /// DOSpiral's defaults for what is left out; prints the position every quarter second.
+        /// DOSpiral's defaults for what is left out; prints the position every 8 frames and at the end.
         /// </summary>
         private void Spiral(string[] words)
         {
@@ -109,10 +109,14 @@ namespace Player
                 position = () => target.transform.localPosition;
             }
 
-            for (float time = 0.25f; time < duration + 0.25f; time += 0.25f)
+            int frames = (int)Math.Ceiling(duration / SceneRuntime.deltaTime - 0.001);
+            for (int frame = 1; frame <= frames; frame++)
             {
-                SceneRuntime.RunSeconds(Math.Min(0.25f, duration - (time - 0.25f)));
-                output.WriteLine(FormattableString.Invariant($"t={Math.Min(time, duration):0.##} position {position()}"));
+                SceneRuntime.Frame();
+                if (frame % 8 == 0 || frame == frames)
+                {
+                    output.WriteLine(FormattableString.Invariant($"t={frame * SceneRuntime.deltaTime:0.##} position {position()}"));
+                }
             }
         }
 

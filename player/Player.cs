@@ -8,7 +8,7 @@ using Telvatra.Engine.Editable.ButtonRelated;
 using UnityEngine;
 using UnityEngine.UI;
 
-namespace Player
+namespace GamePlayer
 {
     /// <summary>
     /// Does the engine's part: builds the scene, runs it on game time and takes typed commands.

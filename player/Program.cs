@@ -1,6 +1,6 @@
 using System;
 
-namespace Player
+namespace GamePlayer
 {
     public static class Program
     {
