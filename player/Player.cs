@@ -95,11 +95,14 @@ namespace GamePlayer
                 return;
             }
 
-            Button shown = Scene.Buttons.Where(b => b.type == type && b.button.gameObject.activeSelf).Select(b => b.button).FirstOrDefault();
-            if (shown != null)
+            Button shown = Scene.Buttons.Where(b => b.type == type && Scene.IsShown(type, b.button)).Select(b => b.button).FirstOrDefault();
+            if (shown == null)
             {
-                SceneRuntime.Click(shown.gameObject);
+                output.WriteLine($"no {type} button is shown");
+                return;
             }
+
+            SceneRuntime.Click(shown.gameObject);
         }
 
         private void Tap(string index)

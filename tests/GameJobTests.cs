@@ -212,7 +212,7 @@ namespace Tests
             Assert.DoesNotContain(Scene.Handler.letters, letter => letter.isPartOfAnswer && Scene.IsGone(Letter(letter.index)));
             Assert.False(Button(ButtonType.Bomb).interactable);
 
-            Run("press RewardAd", "press PopUpClose", "press Bomb");
+            Run("press CoinStore", "press RewardAd", "press PopUpClose", "press BackFromStore", "press Bomb");
             Assert.False(Button(ButtonType.Bomb).interactable);
             Assert.Equal(125, Data.coins);
 
@@ -259,22 +259,24 @@ namespace Tests
             Launch();
             Run("press Shop");
             Assert.True(Scene.IsShown(ScreenType.Store1));
-            Run("press BackFromStore", "press CoinStore");
-            Assert.True(Scene.IsShown(ScreenType.Store1));
 
             Run("press PackStore");
             Assert.True(Scene.IsShown(ScreenType.Store2));
             Assert.False(Scene.IsShown(ScreenType.Store1));
 
-            Run("press BackFromStore");
+            Run("press CoinStore");
+            Assert.True(Scene.IsShown(ScreenType.Store1));
             Assert.False(Scene.IsShown(ScreenType.Store2));
+
+            Run("press BackFromStore");
+            Assert.False(Scene.IsShown(ScreenType.Store1));
         }
 
         [Fact]
         public void Buy_Unpaid_ShowsAndHidesLoading_AndAddsNothing()
         {
             Launch();
-            Run("press Coins1");
+            Run("press Shop", "press Coins1");
             Assert.True(Scene.Loading.activeSelf);
 
             Run("wait 1");
@@ -288,7 +290,7 @@ namespace Tests
         {
             Launch();
             IAPManager.Instance.paid = true;
-            Run("press Pack1", "wait 1");
+            Run("press Shop", "press PackStore", "press Pack1", "wait 1");
 
             Assert.Equal(400, Data.coins);
             Assert.Equal(7, Data.hints);
@@ -301,7 +303,7 @@ namespace Tests
         public void Restore_UnpaidGivesNothing_PaidRemovesAdsWithAPopup_PopUpCloseClosesIt()
         {
             Launch();
-            Run("press RestorePurchase");
+            Run("press Shop", "press RestorePurchase");
             Assert.True(Scene.Loading.activeSelf);
             Run("wait 1");
             Assert.False(Scene.Loading.activeSelf);
