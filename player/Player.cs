@@ -3,7 +3,6 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using DraroVik._Scripts;
-using DraroVik._Scripts.ViewRelated;
 using Telvatra.Engine.Editable.ButtonRelated;
 using UnityEngine;
 using UnityEngine.UI;
@@ -52,10 +51,10 @@ namespace GamePlayer
                     Press(argument);
                     break;
                 case "tap":
-                    Tap(argument);
+                    ClickIndexed("letter", argument);
                     break;
                 case "slot":
-                    ClickSlot(argument);
+                    ClickIndexed("answer slot", argument);
                     break;
                 case "wait":
                     RunAndDescribe(ParseFloat(argument));
@@ -105,32 +104,23 @@ namespace GamePlayer
             SceneRuntime.Click(shown.gameObject);
         }
 
-        private void Tap(string index)
+        /// <summary>
+        /// tap N and slot N: the grid letter or answer slot with that index, while the game shows.
+        /// </summary>
+        private void ClickIndexed(string what, string index)
         {
-            LetterView view = Scene.IsShown(ScreenType.Gameplay)
-                ? Scene.ShownLetters().FirstOrDefault(letter => letter.GetIndex().ToString() == index)
-                : null;
-            if (view == null)
+            Component target = !Scene.IsShown(ScreenType.Gameplay)
+                ? null
+                : what == "letter"
+                    ? Scene.ShownLetters().FirstOrDefault(letter => letter.GetIndex().ToString() == index)
+                    : Scene.Slots.FirstOrDefault(slot => slot.gameObject.activeSelf && slot.GetIndex().ToString() == index);
+            if (target == null)
             {
-                output.WriteLine($"no letter {index} is shown");
+                output.WriteLine($"no {what} {index} is shown");
                 return;
             }
 
-            SceneRuntime.Click(view.gameObject);
-        }
-
-        private void ClickSlot(string index)
-        {
-            AnswerSpace slot = Scene.IsShown(ScreenType.Gameplay)
-                ? Scene.Slots.FirstOrDefault(space => space.gameObject.activeSelf && space.GetIndex().ToString() == index)
-                : null;
-            if (slot == null)
-            {
-                output.WriteLine($"no answer slot {index} is shown");
-                return;
-            }
-
-            SceneRuntime.Click(slot.gameObject);
+            SceneRuntime.Click(target.gameObject);
         }
 
         private static float ParseFloat(string text)
