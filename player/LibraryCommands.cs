@@ -70,7 +70,7 @@ namespace GamePlayer
             Component script = new GameObject(name).AddComponent(type);
             foreach (string[] pair in arguments.Where(argument => argument.Contains('=')).Select(argument => argument.Split('=', 2)))
             {
-                FieldInfo field = type.GetField(pair[0]);
+                FieldInfo field = type.GetField(pair[0]) ?? throw new ArgumentException($"{name} has no field {pair[0]}.");
                 field.SetValue(script, field.FieldType == typeof(int[])
                     ? pair[1].Split(',', StringSplitOptions.RemoveEmptyEntries).Select(text => int.Parse(text)).ToArray()
                     : Convert.ChangeType(pair[1], field.FieldType, CultureInfo.InvariantCulture));

@@ -14,9 +14,16 @@ namespace GamePlayer
             string line;
             while ((line = Console.ReadLine()) != null)
             {
-                if (!player.Execute(line))
+                try
                 {
-                    return;
+                    if (!player.Execute(line))
+                    {
+                        return;
+                    }
+                }
+                catch (Exception exception) when (exception is FormatException || exception is ArgumentException)
+                {
+                    Console.WriteLine(exception.Message + " " + Player.Help);
                 }
             }
 
