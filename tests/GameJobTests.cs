@@ -185,6 +185,17 @@ namespace Tests
         }
 
         [Fact]
+        public void Play_WithASavedHintIndex_PreselectsEveryHintedLetter()
+        {
+            Launch(2, save => save.currentHintIndex = 2);
+            Run("press Play");
+
+            Assert.True(IsPicked(GridIndex(0)));
+            Assert.True(IsPicked(GridIndex(1)));
+            Assert.False(IsPicked(GridIndex(2)));
+        }
+
+        [Fact]
         public void HintAndBomb_WithNoneLeftAndTooFewCoins_OpenStore1()
         {
             Launch(2, save =>

@@ -102,8 +102,8 @@ namespace DraroVik._Scripts.ViewRelated
                     target.SetUpLetter(letters[i].letter);
                     target.gameObject.Show();
 
-                    // currentHintCount is never raised, so only the letter with answer position 0
-                    // is preselected when any hint is in use.
+                    // Answer letters come first, in answer order, so the letters at answer
+                    // positions 0 to currentHintIndex - 1 are preselected.
                     if (currentHintIndex > 0)
                     {
                         if (currentHintCount < currentHintIndex)
@@ -111,6 +111,7 @@ namespace DraroVik._Scripts.ViewRelated
                             if (letters[i].indexAsPerAnswer == currentHintCount)
                             {
                                 target.SelectLetter();
+                                currentHintCount++;
                             }
                         }
                     }
