@@ -1,5 +1,7 @@
+using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using DraroVik._Scripts;
 using DraroVik._Scripts.ViewRelated;
 using Telvatra.Engine.Editable.ButtonRelated;
@@ -7,6 +9,7 @@ using Telvatra.Engine.Editable.DataRelated;
 using Telvatra.Engine.Editable.NotificationRelated;
 using UnityEngine;
 using UnityEngine.UI;
+using UnityEngine.Video;
 using Xunit;
 
 namespace Tests
@@ -152,6 +155,8 @@ namespace Tests
 
             Assert.Contains("| level 4 |", LastPrint);
             Assert.Equal("PARROT", Scene.Handler.answer);
+            Delegate loopPointReached = (Delegate)typeof(VideoPlayer).GetField("loopPointReached", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Scene.Video);
+            Assert.Single(loopPointReached.GetInvocationList());
         }
 
         [Fact]

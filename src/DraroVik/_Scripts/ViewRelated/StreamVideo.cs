@@ -49,6 +49,7 @@ namespace DraroVik._Scripts.ViewRelated
             currentClip           = App.GetData().GetComponent<LevelDataHandler>().levels.levels[App.GetLevelData().currentLevel].clip;
             videoPlayer.clip      = currentClip;
             Timing.RunCoroutine(PrepareVideo(true));
+            videoPlayer.loopPointReached -= VideoPlayerOnLoopPointReached;
             videoPlayer.loopPointReached += VideoPlayerOnLoopPointReached;
         }
 
