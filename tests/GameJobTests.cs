@@ -105,7 +105,10 @@ namespace Tests
         public void ResetAllLetters_RemovesEveryPickButTheHintLetters()
         {
             Launch(2);
-            Run("press Play", "press Hint");
+            Run("press Play", "press ResetAllLetters");
+            Assert.DoesNotContain("exception:", Output.ToString());
+
+            Run("press Hint");
             TapAnswerPositions(1, 2);
             Assert.Equal("TIG__", Scene.Answer());
 

@@ -287,7 +287,10 @@ namespace DraroVik._Scripts.GameplayRelated
 				
 				case Notification.ResetAllLetters:
 					// Recalling from the first pick clears every non-hint letter.
-					RemoveAllLettersAfterThisLetter(selectedLetters[0]);
+					if (selectedLetters.Count > 0)
+					{
+						RemoveAllLettersAfterThisLetter(selectedLetters[0]);
+					}
 					break;
 				
 				case Notification.LetterTouchedOnPanel:
