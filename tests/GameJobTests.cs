@@ -102,6 +102,22 @@ namespace Tests
         }
 
         [Fact]
+        public void Recall_TheSlotAfterASpace_WhereTheLevelBeforeHadALetter_RemovesThatLetter()
+        {
+            Launch(3);
+            Run("press Play");
+            Solve();
+            Run("wait 1", "press NextLevel");
+            TapAnswerPositions(0, 1, 2, 3);
+
+            Run("slot 3");
+            Assert.Equal("SEA L___", Scene.Answer());
+            Run("slot 4");
+            Assert.Equal("SEA ____", Scene.Answer());
+            Assert.DoesNotContain("exception:", Output.ToString());
+        }
+
+        [Fact]
         public void ResetAllLetters_RemovesEveryPickButTheHintLetters()
         {
             Launch(2);

@@ -28,8 +28,7 @@ namespace DraroVik._Scripts.ViewRelated
         private int representingLetterIndex;
 
         /// <summary>
-        /// "_" makes the slot blank and empty. " " shows a gap but does not set hasWord, and it
-        /// does not clear a hasWord that was already set.
+        /// "_" makes the slot blank and empty. " " shows a gap and leaves the slot empty too.
         /// </summary>
         public void SetWord(string word)
         {
@@ -41,6 +40,7 @@ namespace DraroVik._Scripts.ViewRelated
             }
             else
             {
+                hasWord = false;
                 if(word != " ")
                 {
                     hasWord = true;
