@@ -42,7 +42,7 @@ namespace DraroVik._Scripts.ControllerRelated
                     break;
 
                 case Notification.TutorialLetterPositionReturn:
-                    PutTutorialhandToPosition(param.vector3Data[0]);
+                    PutTutorialHandToPosition(param.vector3Data[0]);
                     tutorialHand.GetComponent<Animator>().enabled = true;
                     break;
 
@@ -58,7 +58,7 @@ namespace DraroVik._Scripts.ControllerRelated
         }
 
 
-        private void PutTutorialhandToPosition(Vector3 position)
+        private void PutTutorialHandToPosition(Vector3 position)
         {
             tutorialHand.transform.position = position;
             tutorialHand.Show();

@@ -167,18 +167,18 @@ namespace DraroVik._Scripts.ViewRelated
 
         private AnswerSpace GetAnswerSpaceAsPerIndex(int index)
         {
-            AnswerSpace anwerSpace = null;
+            AnswerSpace answerSpace = null;
 
             for (int i = 0; i < answerSpaces.Length; i++)
             {
                 if (answerSpaces[i].GetIndex() == index)
                 {
-                    anwerSpace = answerSpaces[i];
+                    answerSpace = answerSpaces[i];
                     break;
                 }
             }
 
-            return anwerSpace;
+            return answerSpace;
         }
     }
 

@@ -20,15 +20,15 @@ namespace DraroVik._Scripts.ViewRelated
 			switch (notification)
 			{
 				case Notification.GameLoaded:
-					EvaluateAndEnableDiableButtons();
+					EvaluateAndEnableDisableButtons();
 					break;
 				case Notification.DataChanged:
-					EvaluateAndEnableDiableButtons();
+					EvaluateAndEnableDisableButtons();
 					break;
 			}
 		}
 
-		private void EvaluateAndEnableDiableButtons()
+		private void EvaluateAndEnableDisableButtons()
 		{
 			bool isTutorialOver = App.GetLevelData().isTutorialOver;
 			for (int i = 0; i < buttons.Length; i++)

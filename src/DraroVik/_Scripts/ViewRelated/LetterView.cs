@@ -85,14 +85,14 @@ namespace DraroVik._Scripts.ViewRelated
         /// Reuses the view for a new level: clears the destroyed flag, deselects, and resets any
         /// blast effect left from earlier.
         /// </summary>
-        public void SetUpLetter(string Text)
+        public void SetUpLetter(string text)
         {
-            letter = Text;
+            letter = text;
             isDestroyed = false;
-            unselectedText.text = Text;
-            selectedText.text = Text;
+            unselectedText.text = text;
+            selectedText.text = text;
             answerGridLetter.gameObject.Show();
-            answerGridLetter.PrepareLetter(Text);
+            answerGridLetter.PrepareLetter(text);
             UnSelectLetter();
             if(blastParticles != null)
             {

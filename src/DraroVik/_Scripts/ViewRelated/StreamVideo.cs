@@ -99,11 +99,11 @@ namespace DraroVik._Scripts.ViewRelated
             if (!App.GetLevelData().isTutorialTextOver)
             {
                 // This is a Unity coroutine, so it stops if this component's object is disabled.
-                StartCoroutine(PauseAfterOneFrame());
+                StartCoroutine(PauseAfterHalfASecond());
             }
         }
 
-        private IEnumerator PauseAfterOneFrame()
+        private IEnumerator PauseAfterHalfASecond()
         {
             yield return new WaitForSeconds(0.5f);
             videoPlayer.Pause();
