@@ -37,8 +37,7 @@ namespace DraroVik._Scripts.ControllerRelated
 
         private void OnApplicationPause(bool isPaused)
         {
-            bool flag = true;
-            if (isPaused == flag)
+            if (isPaused)
             {
                 if (App.GetLevelData().isDataChanged)
                 {

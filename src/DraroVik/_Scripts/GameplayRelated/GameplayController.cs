@@ -43,8 +43,7 @@ namespace DraroVik._Scripts.GameplayRelated
 		[SerializeField] private int numberOfLettersInLevelGrid;
 		[SerializeField] private int nextTutorialIndex;
 		/// <summary>
-		/// Answer index of the last non-space letter, e.g. 4 for "TOM HANKS"... only if counted
-		/// without spaces; "CAT DOG" gives 5.
+		/// Answer index of the last non-space letter, counted without spaces, e.g. 5 for "CAT DOG".
 		/// </summary>
 		private int lastAnswerIndex;
 		private int currentHintIndex;
@@ -175,7 +174,7 @@ namespace DraroVik._Scripts.GameplayRelated
 
 				Letter letter = new Letter
 				{
-					letter = randomAlphabet.ToString(),
+					letter = randomAlphabet,
 					isSelected = false,
 					isPartOfAnswer = false,
 					indexAsPerAnswer = -1,
@@ -470,7 +469,7 @@ namespace DraroVik._Scripts.GameplayRelated
 
 			// Reveals answer letters in order; the hint goes through the normal LetterTouched path
 			// so it is selected like a player pick.
-			int letterIndex = GetLetterIndexAsPerGivenAnswerAnswerIndex(currentHintIndex);
+			int letterIndex = GetLetterIndexAsPerGivenAnswerIndex(currentHintIndex);
 			hintLetters.Add(letterIndex);
 			NotificationParam param = new NotificationParam(Mode.intData);
 			param.intData.Add(letterIndex);
@@ -500,7 +499,6 @@ namespace DraroVik._Scripts.GameplayRelated
 			// Touching an already picked letter recalls it and all picks after it.
 			if (selectedLetters.Contains(letterIndex))
 			{
-				NotificationParam param = new NotificationParam(Mode.intData);
 				RemoveAllLettersAfterThisLetter(letterIndex);
 			}
 			else
@@ -809,7 +807,7 @@ namespace DraroVik._Scripts.GameplayRelated
 			return answerIndex;
 		}
 
-		private int GetLetterIndexAsPerGivenAnswerAnswerIndex(int answerIndex)
+		private int GetLetterIndexAsPerGivenAnswerIndex(int answerIndex)
 		{
 			int index = -1;
 			for (int i = 0; i < allLetters.Count; i++)
